@@ -1,0 +1,62 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Microsoft.SharePoint;
+using Microsoft.SharePoint.Utilities;
+using Microsoft.SharePoint.WebControls;
+
+namespace SharePointProject1.ConnectionConsumer
+{
+    public class ConnectionConsumerUserControl : UserControl
+    {
+        protected GridView GridView1;
+
+        private ConnectionConsumer _cC;
+        public ConnectionConsumer _cnnConsumer
+        {
+            get { return _cC; }
+            set { _cC = value; }
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            this.EnsureChildControls();
+
+            if (_cnnConsumer != null)
+            {
+                if (_cnnConsumer._myProvider != null)
+                {
+                    if (_cnnConsumer._myProvider.Cityid > 0)
+                    {
+                        GridView1.DataSource = Bind();
+                        GridView1.DataBind();
+                    }
+                }
+            }
+        }
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+
+        private DataTable Bind()
+        {
+            DataTable dt = new DataTable();
+
+            using (SPSite site = new SPSite(SPContext.Current.Site.Url))
+            {
+                using (SPWeb web = site.OpenWeb())
+                {
+                    SPList li = web.Lists["GridViewConfig"];
+
+                    SPListItem spli = li.GetItemById(_cnnConsumer._myProvider.Cityid);
+
+                    dt = spli.ListItems.GetDataTable();
+                }
+            }
+            return dt;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SharePointProject1
+{
+    public interface ICities
+    {
+        int Cityid { set; get; }
+    }
+}

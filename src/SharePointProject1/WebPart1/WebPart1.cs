@@ -1,0 +1,20 @@
+using System.ComponentModel;
+using System.Security.Permissions;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using Microsoft.SharePoint;
+using Microsoft.SharePoint.WebControls;
+using Microsoft.SharePoint.WebPartPages;
+
+namespace SharePointProject1.WebPart1
+{
+    [ToolboxItemAttribute(false)]
+    public class HelloWorld : WebPart
+    {
+        protected override void CreateChildControls()
+        {
+        }
+    }
+}
