@@ -5,8 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.WebControls;
-using Microsoft.SharePoint.WebPartPages;
 
 namespace SharePointProject1.WebPart1
 {
@@ -15,6 +13,7 @@ namespace SharePointProject1.WebPart1
     {
         protected override void CreateChildControls()
         {
+            this.Controls.Add(new LiteralControl("Hello World"));
         }
     }
 }
