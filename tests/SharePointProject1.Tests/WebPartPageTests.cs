@@ -48,6 +48,39 @@ namespace SharePointProject1.Tests
             return grid.Success ? Regex.Matches(grid.Value, "<t[hd][^>]*>(.*?)</t[hd]>").Select(cell => cell.Groups[1].Value).ToArray() : null;
         }
 
+        // The checkboxes of the editor part "Configure Grid Columns": name, whether it is checked, and column.
+        private IEnumerable<Match> Boxes()
+        {
+            return Regex.Matches(html, "type=\"checkbox\" name=\"([^\"]+)\"( checked=\"checked\")? value=\"(\\w+)\"");
+        }
+
+        // The form fields of the editor part with these columns checked, and its OK button.
+        private string[] CheckAndOk(params string[] columns)
+        {
+            return Boxes().Where(box => columns.Contains(box.Groups[3].Value))
+                .SelectMany(box => new[] { box.Groups[1].Value, box.Groups[3].Value }).Concat(new[] { "OK", "OK" }).ToArray();
+        }
+
+        [Fact]
+        public void ChosenColumnsLimitTheGridAndStayChosen()
+        {
+            string[] titleAlone = { "Title", "Paris", "Berlin", "Madrid" };
+            Get();
+            PostBack("", "", CheckAndOk("ID", "Title", "Country"));
+            Assert.Equal(new[] { "ID", "Title", "Country", "1", "Paris", "France" }, Grid("visual").Take(6));
+            Assert.Equal(new[] { "ID", "Title", "Country" }, Boxes().Select(box => box.Groups[3].Value));
+
+            PostBack("", "", CheckAndOk("Title"));
+            Assert.Equal(titleAlone, Grid("visual"));
+
+            Get();
+            Assert.Equal(titleAlone, Grid("visual"));
+            Assert.Equal(new[] { "Title" }, Boxes().Where(box => box.Groups[2].Success).Select(box => box.Groups[3].Value));
+
+            PostBack("", "", "visual$ctl00$Button1", "Button1");
+            Assert.Equal(titleAlone, Grid("visual"));
+        }
+
         [Fact]
         public void SelectingAnItemInTheProviderShowsItInTheConsumer()
         {

@@ -22,6 +22,11 @@ namespace SharePointProject1.VisualWebPart1
         [Personalizable(PersonalizationScope.Shared)]
         public List<string> GridViewColumnslst { get; set; }
 
+        object IWebEditable.WebBrowsableObject
+        {
+            get { return this; }
+        }
+
         public override EditorPartCollection CreateEditorParts()
         {
             VisualWebPart1EditorPart obj = new VisualWebPart1EditorPart();
