@@ -82,6 +82,7 @@ namespace Microsoft.SharePoint
             {
                 throw new ArgumentException("Item does not exist: " + id);
             }
+            // As SharePoint's, the item comes from a query for its ID, so the collection it belongs to holds it alone.
             return new SPListItem { ListItems = new SPListItemCollection(Items.Fields, Items.Rows.GetRange(id - 1, 1)) };
         }
     }
@@ -102,8 +103,13 @@ namespace Microsoft.SharePoint
             Rows = rows;
         }
 
+        // As SharePoint's, null for a collection without items.
         public DataTable GetDataTable()
         {
+            if (Rows.Count == 0)
+            {
+                return null;
+            }
             DataTable dt = new DataTable();
             dt.Columns.Add("ID", typeof(int));
             foreach (string field in Fields)

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -79,6 +81,21 @@ namespace SharePointProject1.Tests
 
             PostBack("", "", "visual$ctl00$Button1", "Button1");
             Assert.Equal(titleAlone, Grid("visual"));
+
+            // SharePoint gives no table for a list without items; the page still shows, with no grid and no boxes.
+            string list = Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/site/App_Data/GridViewConfig.csv");
+            string items = File.ReadAllText(list);
+            File.WriteAllText(list, items.Substring(0, items.IndexOf('\n') + 1));
+            try
+            {
+                Get();
+                Assert.Null(Grid("visual"));
+                Assert.Empty(Boxes());
+            }
+            finally
+            {
+                File.WriteAllText(list, items);
+            }
         }
 
         [Fact]

@@ -64,7 +64,7 @@ namespace SharePointProject1.VisualWebPart1
         {
             base.OnInit(e);
             chkblst = new CheckBoxList();
-            chkblst.DataSource = VisualWebPart1UserControl.GetDataTable().Columns;
+            chkblst.DataSource = VisualWebPart1UserControl.GetDataTable()?.Columns;
             chkblst.DataBind();
         }
         protected override void CreateChildControls()

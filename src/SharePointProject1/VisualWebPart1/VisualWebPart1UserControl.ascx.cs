@@ -50,7 +50,7 @@ namespace SharePointProject1.VisualWebPart1
         public DataTable InitializeDataTable()
         {
             DataTable dt = GetDataTable();
-            if (vwpone.GridViewColumnslst == null)
+            if (vwpone.GridViewColumnslst == null || dt == null)
             {
                 return dt;
             }
