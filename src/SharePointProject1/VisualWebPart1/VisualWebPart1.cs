@@ -34,8 +34,7 @@ namespace SharePointProject1.VisualWebPart1
             obj.Title = "Configure Grid Columns";
             obj.TabIndex = 3;
             obj.GroupingText = "Configure Grid Columns";
-            EditorPartCollection obE = new EditorPartCollection(new System.Collections.ArrayList() { obj });
-            return obE;
+            return new EditorPartCollection(new System.Collections.ArrayList() { obj });
         }
         /// <summary>
         /// Create the child user control.

@@ -55,8 +55,7 @@ namespace SharePointProject1.VisualWebPart1
                 return dt;
             }
             DataView dv = new DataView(dt);
-            DataTable dtCustome = dv.ToTable(false, vwpone.GridViewColumnslst.ToArray()); ;
-            return dtCustome;
+            return dv.ToTable(false, vwpone.GridViewColumnslst.ToArray());
         }
         protected void Button1_Click(object sender, EventArgs e)
         {
