@@ -15,7 +15,7 @@ namespace SharePointProject1.ConnectionConsumer
 
         private ICities _cities;
 
-        public ICities _myProvider
+        public ICities MyProvider
         {
             get { return _cities; }
             set { _cities = value; }
@@ -23,14 +23,14 @@ namespace SharePointProject1.ConnectionConsumer
         protected override void CreateChildControls()
         {
             ConnectionConsumerUserControl control = this.Page.LoadControl(_ascxPath) as ConnectionConsumerUserControl;
-            control._cnnConsumer = this;
+            control.CnnConsumer = this;
             this.Controls.Add(control);
         }
 
         [ConnectionConsumer("String Consumer", "StringConsumer")]
         public void TextBoxStringConsumer(ICities Provider)
         {
-            this._myProvider = Provider;
+            this.MyProvider = Provider;
         }
     }
 }

@@ -11,22 +11,22 @@ namespace SharePointProject1.ConnectionConsumer
     {
         protected GridView GridView1;
 
-        private ConnectionConsumer _cC;
-        public ConnectionConsumer _cnnConsumer
+        private ConnectionConsumer _cnnConsumer;
+        public ConnectionConsumer CnnConsumer
         {
-            get { return _cC; }
-            set { _cC = value; }
+            get { return _cnnConsumer; }
+            set { _cnnConsumer = value; }
         }
 
         protected override void OnPreRender(EventArgs e)
         {
             this.EnsureChildControls();
 
-            if (_cnnConsumer != null)
+            if (CnnConsumer != null)
             {
-                if (_cnnConsumer._myProvider != null)
+                if (CnnConsumer.MyProvider != null)
                 {
-                    if (_cnnConsumer._myProvider.Cityid > 0)
+                    if (CnnConsumer.MyProvider.Cityid > 0)
                     {
                         GridView1.DataSource = Bind();
                         GridView1.DataBind();
@@ -49,7 +49,7 @@ namespace SharePointProject1.ConnectionConsumer
                 {
                     SPList li = web.Lists["GridViewConfig"];
 
-                    SPListItem spli = li.GetItemById(_cnnConsumer._myProvider.Cityid);
+                    SPListItem spli = li.GetItemById(CnnConsumer.MyProvider.Cityid);
 
                     dt = spli.ListItems.GetDataTable();
                 }
